@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ActionButton : MonoBehaviour 
+{
+	public System.Action Action;
+	
+	void OnClick()
+	{
+		Action();
+	}
+}

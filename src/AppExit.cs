@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AppExit : MonoBehaviour 
+{
+	void OnClick() 
+	{
+    	Application.Quit();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InteractiveObject : BaseEntityBehaviour
+{
+    public const string INTERACTIVE_OBJECT_TAG = "interactive";
+
+    public virtual void OnInterraction(GameObject gameObject)
+    {
+
+    }
+}

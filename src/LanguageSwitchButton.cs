@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LanguageSwitchButton : MonoBehaviour 
+{
+	public string language;
+	
+	void OnClick()
+	{
+		ApplicationController.GetInstance().CurrentLanguage = language;
+	}
+}

@@ -1,0 +1,16 @@
+// Stands in for NGUI's TweenRotation: tweens the local rotation between two sets of Euler angles.
+using UnityEngine;
+
+public class TweenRotation : UITweener {
+    public Vector3 from;
+    public Vector3 to;
+
+    public Quaternion rotation {
+        get { return transform.localRotation; }
+        set { transform.localRotation = value; }
+    }
+
+    protected override void OnUpdate(float factor) {
+        transform.localRotation = Quaternion.Euler(from + (to - from) * factor);
+    }
+}

@@ -1,0 +1,52 @@
+// Stands in for the OpenIAB plug-in's OpenIABEventManager: the object the store side sends its answers
+// to (by message, as UnitySendMessage does); each receiving method raises the matching static event.
+using System;
+using OnePF;
+using UnityEngine;
+
+public class OpenIABEventManager : MonoBehaviour
+{
+	public static event Action billingSupportedEvent;
+	public static event Action<string> billingNotSupportedEvent;
+	public static event Action<Purchase> purchaseSucceededEvent;
+	public static event Action<string> purchaseFailedEvent;
+
+	static OpenIABEventManager ()
+	{
+		Host.Resetting += () => {
+			billingSupportedEvent = null;
+			billingNotSupportedEvent = null;
+			purchaseSucceededEvent = null;
+			purchaseFailedEvent = null;
+		};
+	}
+
+	void Awake ()
+	{
+		DontDestroyOnLoad (gameObject);
+	}
+
+	void OnBillingSupported (string empty)
+	{
+		if (billingSupportedEvent != null)
+			billingSupportedEvent ();
+	}
+
+	void OnBillingNotSupported (string error)
+	{
+		if (billingNotSupportedEvent != null)
+			billingNotSupportedEvent (error);
+	}
+
+	void OnPurchaseSucceeded (string sku)
+	{
+		if (purchaseSucceededEvent != null)
+			purchaseSucceededEvent (new Purchase (sku));
+	}
+
+	void OnPurchaseFailed (string error)
+	{
+		if (purchaseFailedEvent != null)
+			purchaseFailedEvent (error);
+	}
+}

@@ -86,7 +86,7 @@ public class SlimerEnemyBehaviour : SlimerBehaviour, IEnemyBehaviour, IPhysObjec
         Brain.OnPointReached();
     }
 
-    protected virtual void OnFly()
+    protected override void OnFly()
     {
         base.OnFly();
         state = SlimerEnemyState.Fly;

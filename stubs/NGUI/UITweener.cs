@@ -54,7 +54,7 @@ public abstract class UITweener : MonoBehaviour {
             factor = factor > 1f ? 2f - factor : -factor;
             direction = -direction;
         }
-        else if (factor >= 1f || factor <= 0f) {
+        else if (direction > 0f ? factor >= 1f : factor <= 0f) {
             factor = Mathf.Clamp01(factor);
             finished = true;
         }

@@ -135,10 +135,13 @@ public static class Commands
 			line.Append("  \"").Append(label.text).Append('"');
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null)
-			line.Append("  sprite ").Append(sprite.spriteName).Append(Colour(sprite.color));
+			line.Append("  sprite ").Append(sprite.spriteName);
 		UITexture texture = go.GetComponent<UITexture>();
 		if (texture != null && texture.mainTexture != null)
 			line.Append("  texture ").Append(texture.mainTexture.name);
+		UIWidget widget = go.GetComponent<UIWidget>();
+		if (widget != null)
+			line.Append(Colour(widget.color));
 		if (go.GetComponent<UIDraggablePanel>() != null)
 			line.Append(string.Format(CultureInfo.InvariantCulture, "  scrolled to x {0:0.##}", go.transform.localPosition.x));
 		if (go.GetComponent<CharacterController>() != null) {

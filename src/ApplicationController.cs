@@ -253,7 +253,8 @@ public class ApplicationController : MonoBehaviour
 			//iPhone OS 8.1.2
 			int versionNumber = -1;
 			string operatingSystemString = SystemInfo.operatingSystem.Replace ("iPhone OS ", string.Empty); //Remove extra annotation for iOS version
-			int.TryParse (operatingSystemString.Split ('.')[0], out versionNumber);
+			if (!int.TryParse (operatingSystemString.Split ('.')[0], out versionNumber))
+				versionNumber = -1;
 			return versionNumber;
 		}
 	}

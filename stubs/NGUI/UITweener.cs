@@ -19,14 +19,6 @@ public abstract class UITweener : MonoBehaviour {
     private float direction = 1f;
     private float lastRealTime;
 
-    public float tweenFactor {
-        get { return factor; }
-        set {
-            factor = Mathf.Clamp01(value);
-            OnUpdate(factor);
-        }
-    }
-
     // Playing toward the end where a stopped tween already rests does nothing.
     public void Play(bool forward) {
         if (!enabled && factor == (forward ? 1f : 0f)) {

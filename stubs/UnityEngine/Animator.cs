@@ -23,8 +23,6 @@ namespace UnityEngine
 		public float length;
 		private readonly List<AnimationEvent> clipEvents = new List<AnimationEvent>();
 
-		public AnimationEvent[] events { get { return clipEvents.ToArray(); } }
-
 		public void AddEvent(AnimationEvent evt)
 		{
 			clipEvents.Add(evt);
@@ -105,12 +103,6 @@ namespace UnityEngine
 		public void SetTrigger(string name)
 		{
 			next = StateOf(name);
-		}
-
-		public void ResetTrigger(string name)
-		{
-			if (next == StateOf(name))
-				next = null;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

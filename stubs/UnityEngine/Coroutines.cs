@@ -1,5 +1,4 @@
-// Stands in for Unity's coroutines (Coroutine, YieldInstruction, WaitForSeconds) and WWW, which reads
-// file:// and jar:file://ARCHIVE!/ENTRY URLs (the archive a zip, such as an Android package) at once.
+// Stands in for Unity's coroutines (Coroutine, YieldInstruction, WaitForSeconds) and WWW (file:// and jar:file:// URLs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,7 +28,8 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public sealed class WWW : IDisposable
+	// reads file://PATH, or jar:file://ARCHIVE!/ENTRY from a zip (an Android package) or a folder, at once
+	public sealed class WWW
 	{
 		public readonly string url;
 		private readonly byte[] data = new byte[0];
@@ -65,14 +65,9 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return true; } }
 		public byte[] bytes { get { return data; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
 		public string error { get { return failure; } }
-
-		public void Dispose()
-		{
-		}
 	}
 
 	// The running coroutines, stepped once a frame after Update.

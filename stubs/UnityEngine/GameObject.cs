@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool prefabRoot;
 		internal bool dontDestroy;
 		private readonly Transform m_Transform;
-		private string m_Tag = "Untagged";
 
 		public int layer;
 
@@ -32,7 +31,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get { return m_Tag; } set { m_Tag = value; } }
+		public string tag { get; set; } = "Untagged";
 		public bool activeSelf { get { return activeSelfField; } }
 
 		public bool activeInHierarchy
@@ -57,11 +56,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public bool CompareTag(string tag)
-		{
-			return m_Tag == tag;
-		}
 
 		public void SetActive(bool value)
 		{
@@ -193,12 +187,7 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			return Engine.objects.Find(go => go.IsLive && go.activeInHierarchy && go.m_Tag == tag);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+			return Engine.objects.Find(go => go.IsLive && go.activeInHierarchy && go.tag == tag);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -206,14 +195,9 @@ namespace UnityEngine
 			SendMessage(methodName, null, options);
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Messages.Send(new GameObject[] { this }, methodName, value, options);
-		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessageUpwards(string methodName, SendMessageOptions options)
@@ -221,7 +205,7 @@ namespace UnityEngine
 			SendMessageUpwards(methodName, null, options);
 		}
 
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			List<GameObject> chain = new List<GameObject>();
 			for (Transform t = m_Transform; t != null; t = t.parent)
@@ -229,17 +213,12 @@ namespace UnityEngine
 			Messages.Send(chain, methodName, value, options);
 		}
 
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			BroadcastMessage(methodName, null, options);
 		}
 
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Messages.Send(Subtree(), methodName, value, options);
 		}

@@ -1,5 +1,4 @@
-// Stands in for the Unity player: the host (example/, tests/) registers scenes, loads them and runs frames;
-// Engine holds the objects and runs their life cycle and the frame loop.
+// Stands in for the Unity player: Host lets example/ and tests/ register and load scenes and run frames; Engine runs the objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,9 +27,15 @@ namespace UnityEngine
 		// time, level and random seed are forgotten
 		public static void Reset()
 		{
-			foreach (GameObject go in Engine.objects.ToArray())
-				if (go && go.transform.parent == null)
-					Engine.DestroyNow(go);
+			bool throwing = ThrowOnError;
+			ThrowOnError = false;
+			try {
+				foreach (GameObject go in Engine.objects.ToArray())
+					if (go && go.transform.parent == null)
+						Engine.DestroyNow(go);
+			} finally {
+				ThrowOnError = throwing;
+			}
 			Engine.objects.Clear();
 			Engine.scenes.Clear();
 			Engine.destroyQueue.Clear();

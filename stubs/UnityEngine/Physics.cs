@@ -85,7 +85,7 @@ namespace UnityEngine
 				Bounds nb = bounds;
 				Vector3 point = nb.center;
 				point[axis] = d > 0 ? nb.max[axis] : nb.min[axis];
-				hits.Add(new ControllerColliderHit { collider = blocker, controller = this, point = point, normal = normal, moveDirection = motion.normalized, moveLength = motion.magnitude });
+				hits.Add(new ControllerColliderHit { collider = blocker, point = point, normal = normal, moveDirection = motion.normalized });
 			}
 			foreach (ControllerColliderHit hit in hits)
 				if (this != null && hit.collider != null)
@@ -97,14 +97,11 @@ namespace UnityEngine
 	public class ControllerColliderHit
 	{
 		public Collider collider;
-		public CharacterController controller;
 		public Vector3 point;
 		public Vector3 normal;
 		public Vector3 moveDirection;
-		public float moveLength;
 
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	// Sent only for contacts of simulated bodies, which this stand-in has none of.
@@ -146,6 +143,7 @@ namespace UnityEngine
 			};
 		}
 
+		// the nearest collider the ray enters (triggers too, as Unity 4 does by default)
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = new RaycastHit();
@@ -212,12 +210,14 @@ namespace UnityEngine
 		{
 			ignoredPairs.RemoveAll(p => p[0] == null || p[1] == null);
 			List<Collider> live = Live();
+			List<Bounds> box = live.ConvertAll(c => c.bounds);
+			List<bool> body = live.ConvertAll(IsBody);
 			List<Collider[]> now = new List<Collider[]>();
 			for (int i = 0; i < live.Count; i++) {
 				for (int j = i + 1; j < live.Count; j++) {
 					Collider a = live[i], b = live[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (IsBody(a) || IsBody(b))
-						&& !Ignored(a, b) && Intersects(a.bounds, b.bounds))
+					if ((a.isTrigger || b.isTrigger) && (body[i] || body[j]) && a.gameObject != b.gameObject
+						&& Intersects(box[i], box[j]) && !Ignored(a, b))
 						now.Add(new Collider[] { a, b });
 				}
 			}

@@ -41,9 +41,6 @@ namespace UnityEngine
 			scales = new Dictionary<string, Vector2>(source.scales);
 		}
 
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-
 		public Vector2 GetTextureOffset(string propertyName)
 		{
 			Vector2 v;

@@ -1,5 +1,4 @@
-// Stands in for Unity's runtime services: Time, Input, PlayerPrefs (in memory), Debug, Application, Screen,
-// SystemInfo, Random, the script attributes and TextAsset. The host (Host.cs) drives and configures them.
+// Stands in for Unity's Time, Input, PlayerPrefs (in memory), Debug, Application, Screen, SystemInfo, Random, attributes and TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,12 +27,11 @@ namespace UnityEngine
 	// Keys are pressed and released by the host between frames; a key that went down is "down" for the next frame only.
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		internal static readonly List<KeyValuePair<KeyCode, bool>> pending = new List<KeyValuePair<KeyCode, bool>>();
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
 		// the arrow keys, without smoothing
 		public static float GetAxisRaw(string axisName)
@@ -50,7 +48,6 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			down.Clear();
-			up.Clear();
 			List<KeyValuePair<KeyCode, bool>> events = new List<KeyValuePair<KeyCode, bool>>(pending);
 			pending.Clear();
 			foreach (KeyValuePair<KeyCode, bool> e in events) {
@@ -59,8 +56,8 @@ namespace UnityEngine
 						down.Add(e.Key);
 				} else if (down.Contains(e.Key))
 					pending.Add(e);
-				else if (held.Remove(e.Key))
-					up.Add(e.Key);
+				else
+					held.Remove(e.Key);
 			}
 		}
 
@@ -68,7 +65,6 @@ namespace UnityEngine
 		{
 			held.Clear();
 			down.Clear();
-			up.Clear();
 			pending.Clear();
 		}
 	}
@@ -78,7 +74,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 

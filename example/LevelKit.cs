@@ -315,9 +315,7 @@ internal static class LevelKit
 		speech.text.lineWidth = 400;
 		speech.text.transform.localScale = new Vector3(16f, 16f, 1f);
 		info.speechController = speech;
-		GameObject death = Obj("DeathController", panel);
-		info.deathController = death.AddComponent<PlayerDeathController>();
-		info.deathController.sprite = Sprite("DeathSprite", death, "skull");
+		info.deathController = Obj("DeathController", panel).AddComponent<PlayerDeathController>();
 		prefabs.infoPanel = panel;
 
 		GameObject fireball = Host.Prefab("Fireball");

@@ -58,11 +58,6 @@ namespace UnityEngine
 				Resetting();
 		}
 
-		public static void Seed(int seed)
-		{
-			Random.generator = new System.Random(seed);
-		}
-
 		public static void SetScreen(int width, int height, float dpi)
 		{
 			screenWidth = width;

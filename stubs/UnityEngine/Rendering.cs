@@ -52,12 +52,6 @@ namespace UnityEngine
 			offsets[propertyName] = offset;
 		}
 
-		public Vector2 GetTextureScale(string propertyName)
-		{
-			Vector2 v;
-			return scales.TryGetValue(propertyName, out v) ? v : Vector2.one;
-		}
-
 		public void SetTextureScale(string propertyName, Vector2 scale)
 		{
 			scales[propertyName] = scale;

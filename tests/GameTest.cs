@@ -1,4 +1,5 @@
 // Each test starts from a fresh engine with the example's scenes and the menu loaded, as the player starts the game.
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,10 +12,18 @@ public abstract class GameTest
 
 	protected GameTest()
 	{
-		Host.Reset();
 		Host.Out = Log;
 		Host.ThrowOnError = true;
 		CustomInput.Reset();
+		Launch(null);
+	}
+
+	// a new launch of the game, with what setup leaves (saved prefs, the system language)
+	protected void Launch(Action setup)
+	{
+		Host.Reset();
+		if (setup != null)
+			setup();
 		Scenes.RegisterAll();
 		Host.LoadLevel(0);
 		Host.Frame();

@@ -20,16 +20,6 @@ public class MenuTests : GameTest
 
 	static string Trophy(int level) { return Const("ACHIEVEMENT_TROPHY_" + level); }
 
-	// a new launch of the game, with what setup leaves (saved prefs, the system language)
-	void Launch(Action setup)
-	{
-		Host.Reset();
-		setup();
-		Scenes.RegisterAll();
-		Host.LoadLevel(0);
-		Host.Frame();
-	}
-
 	// a saved value, then the menu opened again
 	void Saved(string key, string value)
 	{

@@ -203,14 +203,15 @@ internal static class LevelKit
 		return rules;
 	}
 
-	// The pause menu shows the time played and the level's special item (black until it is taken).
-	public static GameObject PauseMenu(string item)
+	// The pause menu shows the time played and, in a story level, its special item (black until it is taken).
+	public static GameObject PauseMenu(string item = null)
 	{
 		GameObject menu = Obj("PauseMenu");
 		CommonMenuPause pause = menu.AddComponent<CommonMenuPause>();
 		Label("PauseTitle", menu, "Pause");
 		pause.time = Label("TimeLabel", menu, "00:00", null);
-		pause.specialItemIcon = Sprite("SpecialItemIcon", menu, item, 200, 0);
+		if (item != null)
+			pause.specialItemIcon = Sprite("SpecialItemIcon", menu, item, 200, 0);
 		Option("ResumeButton", menu, GuiOptionsButton.ButtonType.Resume, 0, 100);
 		Option("RestartButton", menu, GuiOptionsButton.ButtonType.Restart, -150, -100);
 		Option("HomeButton", menu, GuiOptionsButton.ButtonType.Home, 150, -100);

@@ -66,15 +66,3 @@ internal static class SceneKit
 		return go.AddComponent<T>();
 	}
 }
-
-// The scene's button message (NGUI's UIButtonMessage as the menus use it): a click sends functionName to target, or to itself.
-internal class ButtonMessage : MonoBehaviour
-{
-	public GameObject target;
-	public string functionName;
-
-	void OnClick()
-	{
-		(target != null ? target : gameObject).SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
-	}
-}

@@ -102,7 +102,7 @@ public static class StoryScene
 		GameObject go = Obj("AchivmentIndicator", parent, 0, 200);
 		AchivmentIndicator indicator = go.AddComponent<AchivmentIndicator>();
 		indicator.header = Label("Header", go, "Achievement");
-		indicator.achivmentName = Label("AchivmentName", go, "Dangerous Ivan");
+		indicator.achivmentName = Label("AchivmentName", go, "", "level" + Application.loadedLevel);
 		indicator.achivmentSprite = Sprite("AchivmentSprite", go, "trophy", -150, 0);
 		foreach (UIWidget text in new UIWidget[] { indicator.header, indicator.achivmentName }) {
 			text.color = new Color(1f, 1f, 1f, 0f);

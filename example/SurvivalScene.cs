@@ -13,7 +13,7 @@ public static class SurvivalScene
 		App();
 		UIFont font = Font();
 		Gui();
-		Rules("GameRulesSurvival", PauseMenu("bonus_vodka"), SurvivalDeathMenu(), null);
+		Rules("GameRulesSurvival", PauseMenu(), SurvivalDeathMenu(), null);
 		Prefabs(font);
 
 		GameObject ground = Level();

@@ -11,7 +11,7 @@ public static class TestScene
 		App();
 		UIFont font = Font();
 		Gui();
-		Rules("GameRulesCommon", PauseMenu("giftbox"), StoryDeathMenu(), null);
+		Rules("GameRulesCommon", PauseMenu(), StoryDeathMenu(), null);
 		Prefabs(font);
 
 		GameObject ground = Level();

@@ -1,6 +1,8 @@
 // Each test starts from a fresh engine with the example's scenes and the menu loaded, as the player starts the game.
 using System;
 using System.IO;
+using System.Reflection;
+using OnePF;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +43,14 @@ public abstract class GameTest
 		StringWriter screen = new StringWriter();
 		Commands.Execute("screen", screen);
 		return screen.ToString();
+	}
+
+	// the store's answer to a paid purchase, which the billing stand-in never gives: raised by the tests alone
+	protected static void PaidPurchase(string sku)
+	{
+		BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+		Purchase purchase = (Purchase)Activator.CreateInstance(typeof(Purchase), hidden, null, new object[] { sku }, null);
+		((Action<Purchase>)typeof(OpenIABEventManager).GetField("purchaseSucceededEvent", hidden).GetValue(null))(purchase);
 	}
 
 	protected static T Find<T>(string name) where T : Component

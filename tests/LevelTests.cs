@@ -258,7 +258,7 @@ public class LevelTests : GameTest
 		Restart();
 		Assert.Equal(1, Count("Interstitial shown"));
 		Assert.Null(Go("PauseMenu"));
-		Run("send OpenIAB OnPurchaseSucceeded remove_ads");
+		PaidPurchase("remove_ads");
 		Assert.True(ApplicationController.instance.IsAdRemoved);
 		Restart();
 		Restart();

@@ -276,7 +276,7 @@ public class MenuTests : GameTest
 	public void OnlyAPaidPurchaseRemovesTheButtonAndTheInterstitials(bool paid)
 	{
 		if (paid)
-			GameObject.Find("OpenIAB").SendMessage("OnPurchaseSucceeded", "remove_ads");
+			PaidPurchase("remove_ads");
 		Run("wait 0.1");
 		Assert.Equal(paid, App.IsAdRemoved);
 		Assert.Equal(!paid, Shown("RemoveAdButton"));

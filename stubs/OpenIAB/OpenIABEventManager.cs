@@ -1,5 +1,6 @@
 // Stands in for the OpenIAB plug-in's OpenIABEventManager: the object the store side sends its answers
 // to (by message, as UnitySendMessage does); each receiving method raises the matching static event.
+// No payment can be made here, so no message raises purchaseSucceededEvent.
 using System;
 using OnePF;
 using UnityEngine;
@@ -36,12 +37,6 @@ public class OpenIABEventManager : MonoBehaviour
 	{
 		if (billingNotSupportedEvent != null)
 			billingNotSupportedEvent (error);
-	}
-
-	void OnPurchaseSucceeded (string sku)
-	{
-		if (purchaseSucceededEvent != null)
-			purchaseSucceededEvent (new Purchase (sku));
 	}
 
 	void OnPurchaseFailed (string error)

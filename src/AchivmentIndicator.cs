@@ -29,7 +29,7 @@ public class AchivmentIndicator : MonoBehaviour
 	
 	void Deactivate()
 	{
-		Destroy(this);
+		Destroy(gameObject);
 	}
 	
 	IEnumerator DelayedHide()

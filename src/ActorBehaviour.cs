@@ -50,6 +50,10 @@ public class ActorBehaviour : BaseEntityBehaviour, IPhysObject
 
     public virtual void DoHarm(HarmDTO harmDto)
     {
+        if (IsDead())
+        {
+            return;
+        }
         if (Debug.isDebugBuild)
         {
             Debug.Log(name + " harmed");

@@ -83,7 +83,7 @@ public class BloodSplatter : MonoBehaviour
 				break;
 				
 			case BloodSplatterState.Death:
-				Destroy(this);
+				Destroy(gameObject);
 				break;
 		}
 	}

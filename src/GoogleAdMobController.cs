@@ -2,8 +2,9 @@
  * Keeps one persistent ad controller across scenes and shows a full-screen interstitial on every
  * second restart that finds an ad loaded. Awake keeps the first instance, marks it to survive
  * scene loads and requests the first ad, while later copies destroy themselves. Each shown ad is
- * at once replaced by a new request, and GamePauseAfterLoad tells GameController to open the next
- * level paused.
+ * at once replaced by a new request and released when it closes, and GamePauseAfterLoad tells
+ * GameController to open the next level paused. A request that failed to load is released and made
+ * again at the next restart.
  */
 using UnityEngine;
 using GoogleMobileAds;
@@ -16,6 +17,7 @@ public class GoogleAdMobController : MonoBehaviour
     private GoogleMobileAds.Api.BannerView bannerView;
     private GoogleMobileAds.Api.InterstitialAd interstitial;
     private int interstitialCounter = 0;
+    private bool interstitialFailed;
     private static GoogleAdMobController instance = null;
 
     private void Awake()
@@ -40,15 +42,16 @@ public class GoogleAdMobController : MonoBehaviour
         string adUnitId = GameTechConstants.ANDROID_INTERSTITIAL_AD_UNIT_ID;
         // Initialize an InterstitialAd.
         this.interstitial = new GoogleMobileAds.Api.InterstitialAd(adUnitId);
+        interstitialFailed = false;
+        // Called when an ad request failed to load.
+        this.interstitial.AdFailedToLoad += this.HandleInterstitialFailedToLoad;
+        // Called when the ad is closed.
+        this.interstitial.AdClosed += this.HandleInterstitialClosed;
         
         // Called when an ad request has successfully loaded.
         if (Debug.isDebugBuild)
         {
             this.interstitial.AdLoaded += this.HandleInterstitialLoaded;
-            // Called when an ad request failed to load.
-            this.interstitial.AdFailedToLoad += this.HandleInterstitialFailedToLoad;
-            // Called when the ad is closed.
-            this.interstitial.AdClosed += this.HandleInterstitialClosed;
         }
         
         this.interstitial.LoadAd(this.CreateAdRequest());
@@ -82,6 +85,10 @@ public class GoogleAdMobController : MonoBehaviour
                 interstitialCounter = 0;
             }
         }
+        else if (interstitialFailed)
+        {
+            this.RequestInterstitial();
+        }
     }
 
     #region Interstitial callback handlers
@@ -93,6 +100,8 @@ public class GoogleAdMobController : MonoBehaviour
     public void HandleInterstitialFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs args)
     {
         Debug.Log("HandleInterstitialFailedToLoad event received with message: " + args.Message);
+        ((GoogleMobileAds.Api.InterstitialAd)sender).Destroy();
+        interstitialFailed = true;
     }
 
     public void HandleInterstitialOpened(object sender, EventArgs args)
@@ -108,6 +117,7 @@ public class GoogleAdMobController : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         Debug.Log("HandleInterstitialClosed event received");
+        ((GoogleMobileAds.Api.InterstitialAd)sender).Destroy();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)

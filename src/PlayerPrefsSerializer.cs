@@ -11,8 +11,9 @@ public class PlayerPrefsSerializer
 	public static bool handleNonSerializable
 	{
 		set {
-			bf.SurrogateSelector = new SurrogateSelector ();
-			bf.SurrogateSelector.ChainSelector (new CloningExtension.NonSerialiazableTypeSurrogateSelector ());
+			bf.SurrogateSelector = value ? new SurrogateSelector () : null;
+			if (value)
+				bf.SurrogateSelector.ChainSelector (new CloningExtension.NonSerialiazableTypeSurrogateSelector ());
 		}
 	}
 

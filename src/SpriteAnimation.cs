@@ -67,7 +67,8 @@ public class SpriteAnimation : MonoBehaviour {
         }
 
         // Example: frame 2 of 8 with a zero startOffset sets the x offset to 0.25.
-        _spriteMaterial.SetTextureOffset(_targetTexture, new Vector2(_currentFrame * _frameOffset + startOffset.x, startOffset.y));
+        if (_currentFrame <= endFrame)
+            _spriteMaterial.SetTextureOffset(_targetTexture, new Vector2(_currentFrame * _frameOffset + startOffset.x, startOffset.y));
     }
 
     public void PlayAnimation() {

@@ -67,7 +67,7 @@ public class StoryMenuWin : MonoBehaviour {
         // white and rotates.
         specialItemIcon.color = state ? Color.white : Color.black;
         // Resetting the rotation first keeps a stopped icon from being left at an angle.
-        specialItemIcon.GetComponent<TweenRotation>().rotation = new Quaternion();
+        specialItemIcon.GetComponent<TweenRotation>().rotation = Quaternion.identity;
         specialItemIcon.GetComponent<TweenRotation>().enabled = state;
         specialItemIcon.spriteName = levelBonusIconSpritesMap[state ? ApplicationController.GetInstance().CurrentLevel : 0];
         specialItemIcon.MakePixelPerfect();

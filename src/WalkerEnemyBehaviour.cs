@@ -332,7 +332,7 @@ public abstract class WalkerEnemyBehaviour : WalkerBehaviour, IEnemyBehaviour, I
     public void PlanWait(float time)
     {
         state = WalkerEnemyState.Stand;
-        standTime = time;
+        standTime = Math.Max(time, float.Epsilon);
     }
 
     public void PlanMoveRight()

@@ -73,6 +73,6 @@ public class WallConstructor : MonoBehaviour {
     public void SetWallParameters() {
         SetMeshSize(width, height);
 		SetColliderSize(width, height);
-		SetUvSize(u_size * height, v_size * width);
+		SetUvSize(v_size * height, u_size * width);
     }
 }

@@ -120,6 +120,8 @@ public class LevelTests : GameTest
 		Assert.False(zombie.enabled);
 		Assert.Equal(GameTechConstants.DECORATION_LAYER, zombie.gameObject.layer);
 		Assert.Contains("event Death: Death RifleShot On Level 1", GoogleAnalytics.Hits);
+		zombie.SendMessage(GameMessages.ACTOR_HARM, new HarmDTO(1f, DeathType.Lava));
+		Assert.DoesNotContain("event Death: Death Lava On Level 1", GoogleAnalytics.Hits);
 
 		Assert.Equal(2, Rounds());
 		Run("wait 1.1");
@@ -326,7 +328,11 @@ public class LevelTests : GameTest
 			Assert.True((Pos("Fireball(Clone)").x - x) * behind > 0.5f);
 			break;
 		case "Slimer":
-			// leaps between floor and ceiling of its tunnel
+			// leaps between floor and ceiling of its tunnel, flying while it leaps
+			SlimerEnemyBehaviour slimer = Find<SlimerEnemyBehaviour>("Slimer");
+			slimer.PlanJumpRight();
+			Run("wait 0.02");
+			Assert.Equal("Fly", typeof(SlimerEnemyBehaviour).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slimer).ToString());
 			float low = 0f, high = -9f;
 			for (int i = 0; i < 100; i++) {
 				Run("wait 0.1");
@@ -372,7 +378,7 @@ public class LevelTests : GameTest
 		Run("wait 1.1", "press InteractButton", "wait 0.05", "release InteractButton");
 		Assert.False(Go("Closet").animation.isPlaying);
 		Assert.Equal(0f, Go("AchivmentIndicator/Header").GetComponent<UILabel>().color.a);
-		Assert.Null(Go("BloodSplatter").GetComponent<BloodSplatter>());
+		Assert.Null(Go("BloodSplatter"));
 		Run("press RightButton", "wait 1.2", "release RightButton");
 		Assert.Equal(2f, Find<PlayerBehaviour>("Ivan").jumpMul);
 		Run("press RightButton", "wait 0.75", "release RightButton");
@@ -423,6 +429,21 @@ public class LevelTests : GameTest
 		Restart();
 		Assert.Equal(1, Count("Interstitial shown"));
 		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AnAdThatFailedToLoadIsRequestedAgainAtTheNextRestart()
+	{
+		Run("load 1", "wait 0.1");
+		InterstitialAd ad = (InterstitialAd)typeof(GoogleAdMobController).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance)
+			.GetValue(GoogleAdMobController.Instance);
+		ad.Destroy();
+		ad.LoadAd(new AdRequest.Builder().Build());
+		Assert.Contains("HandleInterstitialFailedToLoad", Log.ToString());
+		Restart();
+		Restart();
+		Restart();
+		Assert.Equal(1, Count("Interstitial shown"));
 	}
 
 	[Theory]

@@ -71,7 +71,7 @@ public class SurvivalAndToolsTests : GameTest
 		Assert.Equal(new Vector3(-14f, 2.11f, 0f), new Vector3(b.min.x, b.min.y, 0f));
 		Assert.Equal(new Vector3(4f, 1f, 0f), b.size);
 		Assert.Equal(new Vector3(4f, 1f, 4f), wall.GetComponent<BoxCollider>().size);
-		Assert.Equal(new Vector2(8f, 0.5f), wall.GetComponent<MeshFilter>().sharedMesh.uv[3]);
+		Assert.Equal(new Vector2(2f, 2f), wall.GetComponent<MeshFilter>().sharedMesh.uv[3]);
 
 		StairsConstructor stairs = Find<StairsConstructor>("Stairs");
 		foreach (int steps in new[] { 4, 6 }) {

@@ -156,12 +156,12 @@ public class ApplicationController : MonoBehaviour
 	{
 		List<string> levels = new List<string>(SerializationUtils.DeserializeSimpleStringArray (GetPlayerOpenedStoryLevelsRaw ()));
 		
-		int maxUnlockedLevel = 1;
+		int maxUnlockedLevel = GameTechConstants.FIRST_STORY_LEVEL_INDEX;
 		foreach(string level in levels) {
 			int globalLevelNumber = int.Parse(level);
-			if (globalLevelNumber <= 8) {
+			if (globalLevelNumber <= GameTechConstants.LAST_STORY_LEVEL_INDEX) {
 				if (globalLevelNumber > maxUnlockedLevel)
-					maxUnlockedLevel = Mathf.Clamp(globalLevelNumber, 0, 8);
+					maxUnlockedLevel = Mathf.Clamp(globalLevelNumber, 0, GameTechConstants.LAST_STORY_LEVEL_INDEX);
 			} 
 		}
 		
@@ -175,7 +175,7 @@ public class ApplicationController : MonoBehaviour
 
 	public float SoundsVolume {
 		get {
-			return PlayerPrefs.GetFloat ("soundsvolume", 1f);
+			return PlayerPrefs.GetFloat ("soundsvolume", GameTechConstants.PLAYER_PREF_DEFAULT_SOUNDS_VOLUME);
 		}
 		set {
 			AudioListener.volume = value;
@@ -188,7 +188,7 @@ public class ApplicationController : MonoBehaviour
 
 	public float MusicVolume {
 		get {
-			return PlayerPrefs.GetFloat ("musicvolume", 1f);
+			return PlayerPrefs.GetFloat ("musicvolume", GameTechConstants.PLAYER_PREF_DEFAULT_MUSIC_VOLUME);
 		}
 		set {
 			musicController.SetVolume (value);

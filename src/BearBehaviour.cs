@@ -41,7 +41,7 @@ public class BearBehaviour : WalkerEnemyBehaviour
     protected override TargetState GetTargetState()
     {
         float distance = Vector3.Distance(target.transform.position, base.gameObject.transform.position);
-        if (distance <= 3f && BoundCheck())
+        if (distance <= DEATH_DISTANCE && BoundCheck())
         {
             return TargetState.Near;
         }
@@ -53,7 +53,7 @@ public class BearBehaviour : WalkerEnemyBehaviour
         {
             return TargetState.FirstRadius;
         }
-        if (distance <= 8f)
+        if (distance <= JUMP_TO_DISTANCE)
         {
             return TargetState.SecondRadius;
         }
@@ -65,7 +65,7 @@ public class BearBehaviour : WalkerEnemyBehaviour
         base.Kill(deathType);
         base.enabled = true;
         actionsEnabled = false;
-        SetLayerRecursively(16);
+        SetLayerRecursively(GameTechConstants.DEAD_ENEMY_PHYS_LAYER);
     }
 
     protected override void DoAnimationAction(string animationTransition)

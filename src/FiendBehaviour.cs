@@ -22,7 +22,7 @@ public class FiendBehaviour : WalkerEnemyBehaviour
     private void CastFireball()
     {
         GameObject fireball = GameSingletons.GetPrefabController().InstantiateFireball();
-        fireball.transform.position = Position + offsetVector + Direction * 1f;
+        fireball.transform.position = Position + offsetVector + Direction * FIREBALL_CREATOR_DISTANCE;
         fireball.transform.forward = Direction;
         base.audio.PlayOneShot(fireballCastSound);
     }

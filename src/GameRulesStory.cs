@@ -97,7 +97,7 @@ internal class GameRulesStory : GameRulesCommon, GameController.IGameEventListen
 
         // The extra achievement is reported when the gained-trophy list holds exactly five
         // entries.
-        if (ApplicationController.GetInstance().GetGainedTrophyList().Count == 5) {
+        if (ApplicationController.GetInstance().GetGainedTrophyList().Count == GameSocialConstants.ACHIEVEMENT_TROPHY_COUNT) {
             GameSingletons.GetSocialApi().SetAchievementProgress("CgkItrWN-uMTEAIQDA", 100f);
         }
     }
@@ -127,8 +127,8 @@ internal class GameRulesStory : GameRulesCommon, GameController.IGameEventListen
             GoogleAnalytics.instance.LogTimeEvent(string.Format("Level {0} Passing Time", Application.loadedLevel), new TimeSpan(num));
 
             // Level 5 also logs the time since level 1 was first started.
-            if (Application.loadedLevel == 5) {
-                string key3 = string.Format("{0}{1}", "passingstart", 1);
+            if (Application.loadedLevel == GameTechConstants.LAST_AVAILABLE_STORY_LEVEL_INDEX) {
+                string key3 = string.Format("{0}{1}", "passingstart", GameTechConstants.FIRST_STORY_LEVEL_INDEX);
                 if (PlayerPrefs.HasKey(key3)) {
                     long num2 = DateTime.Now.Ticks - Int64.Parse(PlayerPrefs.GetString(key3));
                     GoogleAnalytics.instance.LogTimeEvent(string.Format("Level {0} Passing Time From Start", Application.loadedLevel), new TimeSpan(num2));

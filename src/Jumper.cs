@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Jumper : BaseEntityBehaviour 
 {
-    public float multiplicator = 2;
+    public float multiplicator = GameConstants.ACTOR_JUMP_MUL_JUMPER;
     public override void OnCollision(Collider collider)
     {
         base.OnCollision(collider);
@@ -12,6 +12,6 @@ public class Jumper : BaseEntityBehaviour
     public override void OnCollisionEnded(Collider collider)
     {
         base.OnCollisionEnded(collider);
-        collider.gameObject.SendMessage("SetJumpMul", 1.0f);
+        collider.gameObject.SendMessage("SetJumpMul", GameConstants.ACTOR_JUMP_MUL_NORMAL);
     }
 }

@@ -94,6 +94,6 @@ public class LoadLevelButton : MonoBehaviour
 	
 	bool IsLevelAvailable() 
 	{
-		return levelIndex <= 5 || levelIndex > 8;
+		return levelIndex <= GameTechConstants.LAST_AVAILABLE_STORY_LEVEL_INDEX || levelIndex > GameTechConstants.LAST_STORY_LEVEL_INDEX;
 	}
 }

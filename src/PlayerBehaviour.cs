@@ -68,7 +68,7 @@ public class PlayerBehaviour : WalkerBehaviour {
         _shotEffect = GetComponentInChildren<ShotEffect>();
         _shotgunPosY = new Vector3(0, -0.12f, 0);
         guiController = GameSingletons.GetGUIController().gameObject;
-        bulletCount = 5;
+        bulletCount = GameConstants.MAX_AMMO;
         reloadWaitTimer = MAX_WAIT_TIMER;
         ResetIdle();
 
@@ -140,7 +140,7 @@ public class PlayerBehaviour : WalkerBehaviour {
             shotLastTime = Time.time;
             bulletCount--;
             guiController.SendMessage("UpdateCurrentAmmo", bulletCount);
-            externalHorizontalForce = -GetLookDirection().x * 10;
+            externalHorizontalForce = -GetLookDirection().x * GameConstants.KICKBACK_POWER;
             audio.PlayOneShot(shootingSound);
         }
     }
@@ -222,7 +222,7 @@ public class PlayerBehaviour : WalkerBehaviour {
         }
 
         if (vertAxis == 0 && horAxis == 0 &&
-            bulletCount != 5 && (CurrentActorState == ActorState.Idle ||
+            bulletCount != GameConstants.MAX_AMMO && (CurrentActorState == ActorState.Idle ||
             (CurrentActorState == ActorState.Action && lastActionTransition == "toReload")))
         {
             reloadWaitTimer -= Time.deltaTime;

@@ -43,7 +43,7 @@ public class PlayerSpeechController : MonoBehaviour {
 		}
 
 		gameObject.SetActive(true);
-		timeToHide = 2;
+		timeToHide = GameConstants.SPEECH_BUBBLE_VISIBLE_TIME;
 
 		if (text == null || string.IsNullOrEmpty(tooltipText)) {
 			return;

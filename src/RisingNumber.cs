@@ -10,13 +10,13 @@ public class RisingNumber : BaseEntityBehaviour {
 
     public override void Init()
     {
-        lifetime = 2;
+        lifetime = GameConstants.RISING_NUM_LIFETIME;
     }
 	
 	public override void Progress ()
     {
         lifetime -= Time.deltaTime;
-        transform.position += new Vector3(0, 0.2f * Time.deltaTime, 0);
+        transform.position += new Vector3(0, GameConstants.RISING_NUM_SPEED * Time.deltaTime, 0);
         if(lifetime <= 0)
         {
             Destroy(gameObject);

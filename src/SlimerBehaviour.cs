@@ -54,17 +54,17 @@ public class SlimerBehaviour : StatefulActorBehaviour {
     
     public void SwitchOffGravity() {
         gravityMultiplier = 0;
-        SetLayerRecursively (18);
+        SetLayerRecursively (GameTechConstants.LADDER_IGNORE_ENEMY_LAYER);
     }
     
     public void SwitchNormalGravity() {
         gravityMultiplier = 1;
-        SetLayerRecursively (10);
+        SetLayerRecursively (GameTechConstants.ENEMY_LAYER);
     }
     
     public void SwitchReverseGravity() {
         gravityMultiplier = -1;
-        SetLayerRecursively (10);
+        SetLayerRecursively (GameTechConstants.ENEMY_LAYER);
     }
 
     public override void Kill(DeathType deathType) {

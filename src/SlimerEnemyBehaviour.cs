@@ -26,7 +26,7 @@ public class SlimerEnemyBehaviour : SlimerBehaviour, IEnemyBehaviour, IPhysObjec
     public override void OnCollision(Collider collider)
     {
         base.OnCollision(collider);
-        collider.gameObject.SendMessage("DoHarm", new HarmDTO(100f, DeathType.Slimer), SendMessageOptions.DontRequireReceiver);
+        collider.gameObject.SendMessage("DoHarm", new HarmDTO(GameConstants.SLIMER_HARM, DeathType.Slimer), SendMessageOptions.DontRequireReceiver);
     }
 
     protected override void MakeActions()
@@ -36,7 +36,7 @@ public class SlimerEnemyBehaviour : SlimerBehaviour, IEnemyBehaviour, IPhysObjec
         {
             if (Math.Abs(target.transform.position.x - base.gameObject.transform.position.x) <= ATTACK_DISTANCE_X)
             {
-                target.SendMessage("DoHarm", new HarmDTO(100f, DeathType.Slimer));
+                target.SendMessage("DoHarm", new HarmDTO(GameConstants.SLIMER_HARM, DeathType.Slimer));
             }
         }
         switch (state)

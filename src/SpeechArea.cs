@@ -40,7 +40,7 @@ public class SpeechArea : InteractiveObject
         foreach (string speech in selectedSpeech)
         {
             speechTalker.SendMessage("Say", speech);
-            yield return new WaitForSeconds(2.1f);
+            yield return new WaitForSeconds(GameConstants.SPEECH_BUBBLE_MULTILINE_INTERVAL);
         }
 
         playingNow.Remove(speechTalker);

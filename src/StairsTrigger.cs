@@ -16,7 +16,7 @@ public class StairsTrigger : MonoBehaviour {
     private IList<GameObject> disabledCollisionObjects;
 
     private void Awake() {
-        gameObject.layer = 14;
+        gameObject.layer = GameTechConstants.LADDER_TRIGGER_LAYER;
     }
 
     private void Start() {

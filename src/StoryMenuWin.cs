@@ -38,7 +38,7 @@ public class StoryMenuWin : MonoBehaviour {
 
     private void Awake() {
         rateButton.Action = RateAction;
-        if (Application.loadedLevel == 5) {
+        if (Application.loadedLevel == GameTechConstants.LAST_AVAILABLE_STORY_LEVEL_INDEX) {
             nextLevel.Action = ShowGameEnd;
             Destroy(nextLevel.gameObject.GetComponent<GuiOptionsButton>());
         }

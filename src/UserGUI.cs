@@ -39,7 +39,7 @@ public class UserGUI : MonoBehaviour {
     /// <summary>
     /// Countdown in scaled seconds until the next analytics frame-time sample.
     /// </summary>
-    private float timeToNextAnalyticsDeltaSending = 60.0f;
+    private float timeToNextAnalyticsDeltaSending = GameTechConstants.ANALYTICS_DELTA_SEND_INTERVAL;
  
     /// <summary>
     /// Re-parenting keeps the container's local position, rotation and scale.
@@ -114,7 +114,7 @@ public class UserGUI : MonoBehaviour {
     }
 
     private void InitAmmoIndicator() {
-        currentAmmo = 5;
+        currentAmmo = GameConstants.MAX_AMMO;
         ammo.Init(currentAmmo);
     }
 
@@ -180,7 +180,7 @@ public class UserGUI : MonoBehaviour {
         // Example: at 30 fps the 60-second countdown takes about 1800 frames, and the value sent
         // is a single frame's Time.deltaTime.
         if (timeToNextAnalyticsDeltaSending <= 0) {
-            timeToNextAnalyticsDeltaSending = 60.0f;
+            timeToNextAnalyticsDeltaSending = GameTechConstants.ANALYTICS_DELTA_SEND_INTERVAL;
             GoogleAnalytics.instance.LogTiming("Performance", "In Game Delta", Time.deltaTime);
         }
         else {

@@ -40,7 +40,7 @@ public class WalkerBehaviour : StatefulActorBehaviour {
     private float jumpTimeout = 0.1F;
     private float _lastJumpTime = 0;
     
-    public float jumpMul = 1f;
+    public float jumpMul = GameConstants.ACTOR_JUMP_MUL_NORMAL;
     
     protected GameObject lookRollingPart;
     private GameObject _head;

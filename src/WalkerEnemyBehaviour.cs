@@ -156,7 +156,7 @@ public abstract class WalkerEnemyBehaviour : WalkerBehaviour, IEnemyBehaviour, I
 
     public void disableObject()
     {
-        SetLayerRecursively(13);
+        SetLayerRecursively(GameTechConstants.DECORATION_LAYER);
         enabled = false;
     }
 

@@ -15,7 +15,7 @@ public class ZombieBehaviour : WalkerEnemyBehaviour {
     {
         if (DistanceToTarget() <= TARGET_HARM_DISTANCE)
         {
-            target.SendMessage("DoHarm", new HarmDTO(100f, DeathType.ZombieMelee));
+            target.SendMessage("DoHarm", new HarmDTO(GameConstants.ZOMBIE_HARM, DeathType.ZombieMelee));
         }
     }
 

@@ -59,7 +59,7 @@ public class EffectDispatcher {
 	
 	public static void PlayBloodSpray(Vector3 pt, Vector3 normal) 
 	{
-		ParticleSystem bloodSplash =  GameSingletons.GetPrefabController().InstantiateBloodPs();;
+		ParticleSystem bloodSplash =  GameSingletons.GetPrefabController().InstantiateBloodPs();
 		bloodSplash.transform.position = pt;
 		bloodSplash.gameObject.SetActive(false);
 		bloodSplash.gameObject.SetActive(true);
@@ -68,7 +68,7 @@ public class EffectDispatcher {
 	
 	public static void PlaySolidSpray(Vector3 pt, Vector3 normal) 
 	{
-		ParticleSystem solidSplash =  GameSingletons.GetPrefabController().InstantiateSolidPs();;
+		ParticleSystem solidSplash =  GameSingletons.GetPrefabController().InstantiateSolidPs();
 		solidSplash.transform.position = pt;
 		solidSplash.gameObject.SetActive(false);
 		solidSplash.gameObject.SetActive(true);

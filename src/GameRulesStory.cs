@@ -77,7 +77,7 @@ internal class GameRulesStory : GameRulesCommon, GameController.IGameEventListen
     private void UpdateScores() {
         // Example: 100 s gives 10000 - 100*10 = 9000, and with the special item 18000. From 1000 s
         // on, the base is zero or below and is clamped to 0.
-        double num1 = System.Math.Round((TIME_SCORE_MAX - time * TIME_SCORE_MULTIPLICATOR));
+        double num1 = System.Math.Round(TIME_SCORE_MAX - time * TIME_SCORE_MULTIPLICATOR);
         score = (int) ((num1 >= 0d ? num1 : 0d) * ((specialItemTaken) ? SPECIAL_ITEM_MULTIPLICATOR : 1));
     }
 

@@ -34,20 +34,17 @@ public class PlayerPrefsSerializer
 		string serialized = PlayerPrefs.GetString (prefKey);
 		MemoryStream ms = new MemoryStream (System.Convert.FromBase64String (serialized));
 		
-		T result =  (T)bf.Deserialize (ms);
-		return result;
+		return (T)bf.Deserialize (ms);
 	}
 
 	public static string Encode (System.Object serializableObject) {
 		MemoryStream ms = new MemoryStream();
 		bf.Serialize(ms, serializableObject);
-		string serialized = System.Convert.ToBase64String(ms.ToArray());
-		return serialized;
+		return System.Convert.ToBase64String(ms.ToArray());
 	}
 
 	public static T Decode<T> (string serialized) {
 		MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(serialized));
-		T result = (T)bf.Deserialize(ms);
-		return result;
+		return (T)bf.Deserialize(ms);
 	}
 }

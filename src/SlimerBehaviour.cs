@@ -11,7 +11,7 @@ public class SlimerBehaviour : StatefulActorBehaviour {
     private float maxWalkX;
     private Vector3 moveLeftVector;
     private Vector3 moveRightVector;
-    private float jumpAngle = (float)Mathf.PI/4;
+    private float jumpAngle = Mathf.PI/4;
     private bool planedJump;
     private Vector3 planedDir;
     protected float MaxX { get { return maxWalkX; } }

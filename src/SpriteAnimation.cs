@@ -72,7 +72,7 @@ public class SpriteAnimation : MonoBehaviour {
     }
 
     public void PlayAnimation() {
-        renderer.enabled = true;;
+        renderer.enabled = true;
         _isPlayAnimation = true;
     }
 

@@ -48,15 +48,13 @@ public class StatefulActorBehaviour : ActorBehaviour {
     }
 
     protected virtual void SwitchAnimationState(string animationTransition) {
-        var transitionToAnimationMap = this.animationTransMap;
-        var stateMap = this.animationStateMap;
         if (!_animator.GetBool(animationTransition)) {
-            foreach (string anim in transitionToAnimationMap.Keys) {
+            foreach (string anim in animationTransMap.Keys) {
                 _animator.SetBool(anim, false);
             }
             _animator.SetBool(animationTransition, true);
         }
-        CurrentActorState = stateMap[transitionToAnimationMap[animationTransition]];
+        CurrentActorState = animationStateMap[animationTransMap[animationTransition]];
     }
     
     public virtual void OnActionEnded(string eventName) {
@@ -80,7 +78,7 @@ public class StatefulActorBehaviour : ActorBehaviour {
         nextEvent = _animator.GetNextAnimatorStateInfo(0).nameHash;
         Events = new Dictionary<int, string>();
         if (GetActionAnimations() != null) {
-            foreach (string aevent in (IEnumerable<string>)GetActionAnimations()) {
+            foreach (string aevent in GetActionAnimations()) {
                 int hash = Animator.StringToHash(aevent);
                 Events[hash] = aevent;
             }

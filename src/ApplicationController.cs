@@ -73,8 +73,8 @@ public class ApplicationController : MonoBehaviour
 		SoundsVolume = SoundsVolume;
 
 		if (analytics == null) {
-			GameObject analyticsAdd = new GameObject("AnalyticsController");
-			analytics = analyticsAdd.AddComponent<GoogleAnalytics>();
+			GameObject analyticsObject = new GameObject("AnalyticsController");
+			analytics = analyticsObject.AddComponent<GoogleAnalytics>();
 			analytics.propertyID = Debug.isDebugBuild ? "UA-XXXXXXXX-1" : "UA-XXXXXXXX-4";
 			analytics.appName = "Dangerous Ivan";
 			analytics.appVersion = "1.0.3";

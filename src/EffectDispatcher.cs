@@ -41,11 +41,11 @@ public class EffectDispatcher {
 	
 	public static void PlayMeatDecay(Vector3 pt)
 	{
-		ParticleSystem fireAnimation = GameSingletons.GetPrefabController().InstantiateMeatDecayPs();
-		fireAnimation.transform.position = pt;
-		fireAnimation.gameObject.SetActive(false);
-		fireAnimation.gameObject.SetActive(true);
-		fireAnimation.Play();
+		ParticleSystem meatDecay = GameSingletons.GetPrefabController().InstantiateMeatDecayPs();
+		meatDecay.transform.position = pt;
+		meatDecay.gameObject.SetActive(false);
+		meatDecay.gameObject.SetActive(true);
+		meatDecay.Play();
 	}
 	
 	public static void PlayBloodMeat(Vector3 pt, Vector3 normal)

@@ -33,11 +33,11 @@ public class EnemyGenerator : BaseEntityBehaviour
 
     private GameObject CreateNewEnemy()
     {
-        var asst = (GameObject)GameObject.Instantiate(asset);
-        asst.transform.parent = GameSingletons.GetEnemyContainer().transform;
-        asst.transform.position = new Vector3(transform.position.x, transform.position.y - collider.bounds.size.y / 2 + asst.collider.bounds.size.y / 2 + generationYOffset, 0);
-        asst.SendMessage("SetVanishWhenDie");
-        return asst;
+        var enemy = (GameObject)GameObject.Instantiate(asset);
+        enemy.transform.parent = GameSingletons.GetEnemyContainer().transform;
+        enemy.transform.position = new Vector3(transform.position.x, transform.position.y - collider.bounds.size.y / 2 + enemy.collider.bounds.size.y / 2 + generationYOffset, 0);
+        enemy.SendMessage("SetVanishWhenDie");
+        return enemy;
     }
 
     private void CheckKilledEnemies()

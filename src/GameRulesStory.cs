@@ -77,8 +77,8 @@ internal class GameRulesStory : GameRulesCommon, GameController.IGameEventListen
     private void UpdateScores() {
         // Example: 100 s gives 10000 - 100*10 = 9000, and with the special item 18000. From 1000 s
         // on, the base is zero or below and is clamped to 0.
-        double num1 = System.Math.Round(TIME_SCORE_MAX - time * TIME_SCORE_MULTIPLICATOR);
-        score = (int) ((num1 >= 0d ? num1 : 0d) * ((specialItemTaken) ? SPECIAL_ITEM_MULTIPLICATOR : 1));
+        double timeScore = System.Math.Round(TIME_SCORE_MAX - time * TIME_SCORE_MULTIPLICATOR);
+        score = (int) ((timeScore >= 0d ? timeScore : 0d) * ((specialItemTaken) ? SPECIAL_ITEM_MULTIPLICATOR : 1));
     }
 
     public void OnBonusTaken(GameObject obj) {
@@ -103,35 +103,35 @@ internal class GameRulesStory : GameRulesCommon, GameController.IGameEventListen
     }
 
     private void SaveStartTime() {
-        string key1 = string.Format("{0}{1}", "passingstart", Application.loadedLevel);
-        if(PlayerPrefs.HasKey(key1)){
+        string startKey = string.Format("{0}{1}", "passingstart", Application.loadedLevel);
+        if(PlayerPrefs.HasKey(startKey)){
             return;
         }
 
-        PlayerPrefs.SetString(key1, DateTime.Now.Ticks.ToString());
+        PlayerPrefs.SetString(startKey, DateTime.Now.Ticks.ToString());
     }
 
     private void SaveEndTime() {
-        string key1 = string.Format("{0}{1}", "passingend", Application.loadedLevel);
+        string endKey = string.Format("{0}{1}", "passingend", Application.loadedLevel);
         // Only the first win of a level is timed, so the span runs from the first start across all
         // retries.
-        if(PlayerPrefs.HasKey(key1)) {
+        if(PlayerPrefs.HasKey(endKey)) {
             return;
         }
 
-        PlayerPrefs.SetString(key1, DateTime.Now.Ticks.ToString());
-        string key2 = string.Format("{0}{1}", "passingstart", Application.loadedLevel);
-        if(PlayerPrefs.HasKey(key2)) {
+        PlayerPrefs.SetString(endKey, DateTime.Now.Ticks.ToString());
+        string startKey = string.Format("{0}{1}", "passingstart", Application.loadedLevel);
+        if(PlayerPrefs.HasKey(startKey)) {
             // Ticks are 100-nanosecond units, so the difference converts straight into a TimeSpan.
-            long num = DateTime.Now.Ticks - Int64.Parse(PlayerPrefs.GetString(key2));
-            GoogleAnalytics.instance.LogTimeEvent(string.Format("Level {0} Passing Time", Application.loadedLevel), new TimeSpan(num));
+            long passingTicks = DateTime.Now.Ticks - Int64.Parse(PlayerPrefs.GetString(startKey));
+            GoogleAnalytics.instance.LogTimeEvent(string.Format("Level {0} Passing Time", Application.loadedLevel), new TimeSpan(passingTicks));
 
             // Level 5 also logs the time since level 1 was first started.
             if (Application.loadedLevel == GameTechConstants.LAST_AVAILABLE_STORY_LEVEL_INDEX) {
-                string key3 = string.Format("{0}{1}", "passingstart", GameTechConstants.FIRST_STORY_LEVEL_INDEX);
-                if (PlayerPrefs.HasKey(key3)) {
-                    long num2 = DateTime.Now.Ticks - Int64.Parse(PlayerPrefs.GetString(key3));
-                    GoogleAnalytics.instance.LogTimeEvent(string.Format("Level {0} Passing Time From Start", Application.loadedLevel), new TimeSpan(num2));
+                string firstLevelStartKey = string.Format("{0}{1}", "passingstart", GameTechConstants.FIRST_STORY_LEVEL_INDEX);
+                if (PlayerPrefs.HasKey(firstLevelStartKey)) {
+                    long ticksFromFirstLevel = DateTime.Now.Ticks - Int64.Parse(PlayerPrefs.GetString(firstLevelStartKey));
+                    GoogleAnalytics.instance.LogTimeEvent(string.Format("Level {0} Passing Time From Start", Application.loadedLevel), new TimeSpan(ticksFromFirstLevel));
                 }
             }
         }

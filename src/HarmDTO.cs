@@ -1,7 +1,7 @@
 public class HarmDTO {
-    public HarmDTO (float h, DeathType t) {
-        this.Harm = h;
-        this.DeathType = t;
+    public HarmDTO (float harm, DeathType deathType) {
+        this.Harm = harm;
+        this.DeathType = deathType;
     }
     
     public float Harm { get; set; }

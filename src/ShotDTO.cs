@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class ShotDTO {
-    public ShotDTO (Vector3 pt, Vector3 n, float d, DeathType t) {
-        this.Point = pt;
-        this.Normal = n;
-        this.Damage = d;
-        this.DeathType = t;
+    public ShotDTO (Vector3 point, Vector3 normal, float damage, DeathType deathType) {
+        this.Point = point;
+        this.Normal = normal;
+        this.Damage = damage;
+        this.DeathType = deathType;
     }
     
     public Vector3 Point { get; set; }

@@ -1,4 +1,4 @@
-// Story level jobs J11..J21 and the rules under them, played on the story layout of example/StoryScene.cs.
+// The story level jobs and the rules under them, played on the story layout of example/StoryScene.cs.
 using System.Reflection;
 using System.Text.RegularExpressions;
 using GoogleMobileAds.Api;
@@ -61,7 +61,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J11_LevelStartsWithFiveRoundsGameControlsInGameMusicAndKeepsTheFirstStartTime()
+	public void LevelStartsWithFiveRoundsGameControlsInGameMusicAndKeepsTheFirstStartTime()
 	{
 		Run("load 1", "wait 0.1");
 		Assert.Equal(5, Go("Patrons").transform.childCount);
@@ -79,7 +79,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J12_ButtonsMoveAimAndJumpTheHeroThePanelFollowsAndIdlingHeSaysALine()
+	public void ButtonsMoveAimAndJumpTheHeroThePanelFollowsAndIdlingHeSaysALine()
 	{
 		Run("load 1", "wait 0.1", "press RightButton", "wait 0.5", "release RightButton");
 		float x = Pos("Ivan").x;
@@ -103,7 +103,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AShotSpendsARoundFlashesPushesBackHitsWallOrEnemyAndStandingStillReloads()
+	public void AShotSpendsARoundFlashesPushesBackHitsWallOrEnemyAndStandingStillReloads()
 	{
 		Run("load 1", "wait 0.5", "press DownButton", "press FireButton", "wait 0.05", "release FireButton", "release DownButton");
 		Assert.Equal(4, Rounds());
@@ -135,7 +135,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J14_PauseButtonEscapeAndBackgroundPauseAndResumeContinues()
+	public void PauseButtonEscapeAndBackgroundPauseAndResumeContinues()
 	{
 		Run("load 1", "wait 1.1", "click PauseButton");
 		Assert.Equal(0f, Time.timeScale);
@@ -170,7 +170,7 @@ public class LevelTests : GameTest
 	[InlineData("Bear", DeathType.BearMelee, "00:00")]
 	[InlineData("Fireball", DeathType.Fireball, "00:01")]
 	[InlineData("Slimer", DeathType.Slimer, "00:00")]
-	public void J15_EachCauseKillsTheHeroOntoTheDeathMenuWithTimeAndItsSprite(string cause, DeathType type, string time)
+	public void EachCauseKillsTheHeroOntoTheDeathMenuWithTimeAndItsSprite(string cause, DeathType type, string time)
 	{
 		Run("load 1", "wait 0.1");
 		switch (cause) {
@@ -207,7 +207,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J16_ReachingTheExitShowsTheWinMenuReportsScoreTrophyAndOpensTheNextLevel()
+	public void ReachingTheExitShowsTheWinMenuReportsScoreTrophyAndOpensTheNextLevel()
 	{
 		WinPath(1);
 		Assert.Equal(0f, Time.timeScale);
@@ -231,7 +231,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J17_TheJumperJumpTakesTheTreasureWhichHidesPlaysItsEffectMarksTheItemAndGoes()
+	public void TheJumperJumpTakesTheTreasureWhichHidesPlaysItsEffectMarksTheItemAndGoes()
 	{
 		Run("load 1", "wait 0.1", "press RightButton", "wait 4.25", "release RightButton", "press JumpButton", "wait 0.1",
 			"release JumpButton", "wait 0.3");
@@ -246,7 +246,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J18_EverySecondRestartShowsTheInterstitialAndOpensPausedNoneWithAdsRemoved()
+	public void EverySecondRestartShowsTheInterstitialAndOpensPausedNoneWithAdsRemoved()
 	{
 		Run("load 1", "wait 0.1", "press RightButton", "wait 0.5", "release RightButton");
 		Restart();
@@ -269,7 +269,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J19_OnLevelFiveNextShowsTheEndPanelWhoseRateOpensTheStoreAndHomeLoadsTheMenu()
+	public void OnLevelFiveNextShowsTheEndPanelWhoseRateOpensTheStoreAndHomeLoadsTheMenu()
 	{
 		WinPath(5);
 		Assert.Equal("toy_bear", Sprite("WinMenu/SpecialItemIcon").spriteName);
@@ -292,7 +292,7 @@ public class LevelTests : GameTest
 	[InlineData("Fiend")]
 	[InlineData("Slimer")]
 	[InlineData("Spawned")]
-	public void J20_EnemiesActOnTheHero(string enemy)
+	public void EnemiesActOnTheHero(string enemy)
 	{
 		Run("load 1", "wait 0.1");
 		switch (enemy) {
@@ -358,7 +358,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J21_SpeechAreasClosetJumperFloorSplatterLavaIndicatorAndControlsScaleWork()
+	public void SpeechAreasClosetJumperFloorSplatterLavaIndicatorAndControlsScaleWork()
 	{
 		Run("load 1", "wait 0.1");
 		Assert.Equal(3.49f / (1280f / 320f), Go("MovePanel").transform.localScale.x, 4);

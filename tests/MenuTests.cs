@@ -1,4 +1,4 @@
-// The application and the menu (scene 0): jobs J1..J10 and the rules they rest on.
+// The application and the menu (scene 0): its jobs and the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
@@ -28,7 +28,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J1_StartSetsUpTheApplicationRestoresVolumesSignsInAndPlaysMenuMusic()
+	public void StartSetsUpTheApplicationRestoresVolumesSignsInAndPlaysMenuMusic()
 	{
 		Launch(() => {
 			Host.SystemLanguage = SystemLanguage.Russian;
@@ -51,7 +51,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J1_ALaterScenesCopyDestroysItselfAndSessionsGoToAnalytics()
+	public void ALaterScenesCopyDestroysItselfAndSessionsGoToAnalytics()
 	{
 		ApplicationController first = App;
 		Run("load 1", "wait 0.1");
@@ -70,7 +70,7 @@ public class MenuTests : GameTest
 	[InlineData("HelpButton", "HelpPanel")]
 	[InlineData("LanguageButton", "LanguagePanel")]
 	[InlineData("GalleryButton", "GalleryPanel")]
-	public void J2_MenuButtonsSwitchPanelsBehindTheBlindAndBackReturns(string button, string panel)
+	public void MenuButtonsSwitchPanelsBehindTheBlindAndBackReturns(string button, string panel)
 	{
 		Saved("trophies", Trophy(1));
 		Run("click " + button, "wait 0.1");
@@ -88,7 +88,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J3_StoryLevelListShowsLocksAndLoadsTheCentredOpenLevel()
+	public void StoryLevelListShowsLocksAndLoadsTheCentredOpenLevel()
 	{
 		Saved("storylevels", "1|2|3|9|10");
 		Run("click StoryButton", "wait 1");
@@ -112,7 +112,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J4_SurvivalListLoadsAnOpenSurvivalLevel()
+	public void SurvivalListLoadsAnOpenSurvivalLevel()
 	{
 		Run("click SurvivalButton", "wait 1");
 		Assert.True(Child("Level10", "Image").activeSelf);
@@ -123,7 +123,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J5_LanguageButtonsSwitchTheLanguageRelabelAndKeepTheChoice()
+	public void LanguageButtonsSwitchTheLanguageRelabelAndKeepTheChoice()
 	{
 		Run("click StoryButton", "wait 1");
 		UILabel title = Child("Level1", "Title").GetComponent<UILabel>();
@@ -141,7 +141,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J6_MusicAndSoundButtonsSwitchVolumesKeepThemAndMoveTheSigns()
+	public void MusicAndSoundButtonsSwitchVolumesKeepThemAndMoveTheSigns()
 	{
 		AudioSource music = App.GetMusicController().audio;
 		Assert.False(Child("MusicButton", "OffSign").activeSelf);
@@ -159,7 +159,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J7_RemoveAdsPurchaseStaysUnpaidSoAdsAndTheButtonStay()
+	public void RemoveAdsPurchaseStaysUnpaidSoAdsAndTheButtonStay()
 	{
 		Run("click RemoveAdButton", "wait 0.1");
 		Assert.Contains("OpenIAB: purchase", Log.ToString());
@@ -169,7 +169,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J8_ScoresAndAchievementsButtonsOpenThePlayGamesScreens()
+	public void ScoresAndAchievementsButtonsOpenThePlayGamesScreens()
 	{
 		App.getSocialController().SendScore(Const("LEADERBOARD_LEVEL1"), 900);
 		App.getSocialController().SetAchievementProgress(Trophy(1), 100);
@@ -183,7 +183,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J9_GalleryOpensUnlockedImagesAndSavesThemToTheCache()
+	public void GalleryOpensUnlockedImagesAndSavesThemToTheCache()
 	{
 		Assert.False(Shown("GalleryButton"));
 		Saved("trophies", Trophy(2));
@@ -211,7 +211,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J10_ExitButtonQuits()
+	public void ExitButtonQuits()
 	{
 		Assert.False(Host.QuitRequested);
 		Run("click ExitButton");

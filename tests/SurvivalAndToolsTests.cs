@@ -18,7 +18,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J22_SurvivalRunCountsKillsAndBonusThenShowsTheSurvivalMenuAndLeaderboard()
+	public void SurvivalRunCountsKillsAndBonusThenShowsTheSurvivalMenuAndLeaderboard()
 	{
 		Run("load 9", "wait 0.25");
 		Assert.True(Find<Animation>("ZombieGenerator").isPlaying);
@@ -58,7 +58,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J23_WallAndStairsConstructorsSizeMeshColliderTilingAndSteps()
+	public void WallAndStairsConstructorsSizeMeshColliderTilingAndSteps()
 	{
 		Run("load 9", "wait 0.1");
 		WallConstructor wall = Find<WallConstructor>("Ledge");
@@ -87,7 +87,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J24_TestBearFollowsThePlayerControlsAndTestSlimerTheArrowKeys()
+	public void TestBearFollowsThePlayerControlsAndTestSlimerTheArrowKeys()
 	{
 		Run("load 11", "wait 0.5", "press RightButton", "wait 1", "release RightButton");
 		Transform bear = GameObject.Find("TestBear").transform, slimer = GameObject.Find("TestSlimer").transform;
@@ -117,7 +117,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J25_PlayerPrefsSerializerRoundTripsThroughPrefsAndStrings()
+	public void PlayerPrefsSerializerRoundTripsThroughPrefsAndStrings()
 	{
 		Progress saved = new Progress { name = "ivan", levels = new List<int> { 1, 9, 10 } };
 		PlayerPrefsSerializer.Save("progress", saved);
@@ -151,7 +151,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J26_SingletonsKeepOneInstance()
+	public void SingletonsKeepOneInstance()
 	{
 		Counted first = Singleton<Counted>.Instance;
 		Assert.Same(first, Singleton<Counted>.Instance);
@@ -188,7 +188,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J27_ProgressAndScoresReachPlayGamesWhichKeepsTheBest()
+	public void ProgressAndScoresReachPlayGamesWhichKeepsTheBest()
 	{
 		SocialApiController social = ApplicationController.GetInstance().getSocialController();
 		social.SendScore("CgkItrWN-uMTEAIQAg", 900);
@@ -200,7 +200,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J28_ScreensEventsTimingsAndSessionsReachAnalytics()
+	public void ScreensEventsTimingsAndSessionsReachAnalytics()
 	{
 		Run("click StoryButton", "wait 1");
 		Assert.Contains("screen Player Go To Story", GoogleAnalytics.Hits);
@@ -218,7 +218,7 @@ public class SurvivalAndToolsTests : GameTest
 	}
 
 	[Fact]
-	public void J29_HelpersKeepTrophiesInputsAndLocalTransforms()
+	public void HelpersKeepTrophiesInputsAndLocalTransforms()
 	{
 		ApplicationController app = ApplicationController.GetInstance();
 		app.AddGainedTrophy("a");

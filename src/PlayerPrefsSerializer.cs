@@ -11,9 +11,12 @@ public class PlayerPrefsSerializer
 	public static bool handleNonSerializable
 	{
 		set {
-			bf.SurrogateSelector = value ? new SurrogateSelector () : null;
-			if (value)
+			if (value) {
+				bf.SurrogateSelector = new SurrogateSelector ();
 				bf.SurrogateSelector.ChainSelector (new CloningExtension.NonSerialiazableTypeSurrogateSelector ());
+			} else {
+				bf.SurrogateSelector = null;
+			}
 		}
 	}
 

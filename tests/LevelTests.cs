@@ -14,6 +14,7 @@ public class LevelTests : GameTest
 	static UISprite Sprite(string path) { return Go(path).GetComponent<UISprite>(); }
 	static Vector3 Pos(string name) { return Go(name).transform.position; }
 	static void Put(string name, float x, float y) { Go(name).transform.position = new Vector3(x, y, 0f); }
+	static readonly FieldInfo Interstitial = typeof(GoogleAdMobController).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance);
 	int Count(string text) { return Regex.Matches(Log.ToString(), Regex.Escape(text)).Count; }
 
 	static int Rounds()
@@ -419,13 +420,12 @@ public class LevelTests : GameTest
 	{
 		Run("load 1", "wait 0.1");
 		Restart();
-		FieldInfo field = typeof(GoogleAdMobController).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance);
-		object loaded = field.GetValue(GoogleAdMobController.Instance);
-		field.SetValue(GoogleAdMobController.Instance, new InterstitialAd("not loaded"));
+		object loaded = Interstitial.GetValue(GoogleAdMobController.Instance);
+		Interstitial.SetValue(GoogleAdMobController.Instance, new InterstitialAd("not loaded"));
 		Restart();
 		Assert.Equal(0, Count("Interstitial shown"));
 		Assert.Equal(1f, Time.timeScale);
-		field.SetValue(GoogleAdMobController.Instance, loaded);
+		Interstitial.SetValue(GoogleAdMobController.Instance, loaded);
 		Restart();
 		Assert.Equal(1, Count("Interstitial shown"));
 		Assert.Equal(0f, Time.timeScale);
@@ -435,8 +435,7 @@ public class LevelTests : GameTest
 	public void AnAdThatFailedToLoadIsRequestedAgainAtTheNextRestart()
 	{
 		Run("load 1", "wait 0.1");
-		InterstitialAd ad = (InterstitialAd)typeof(GoogleAdMobController).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance)
-			.GetValue(GoogleAdMobController.Instance);
+		InterstitialAd ad = (InterstitialAd)Interstitial.GetValue(GoogleAdMobController.Instance);
 		ad.Destroy();
 		ad.LoadAd(new AdRequest.Builder().Build());
 		Assert.Contains("HandleInterstitialFailedToLoad", Log.ToString());
